@@ -39,11 +39,7 @@ namespace UnityEngine
         {
             frame++;
             pressed = keys;
-            foreach (var behaviour in Behaviours(false))
-            {
-                behaviour.started = true;
-                Send(behaviour, "Start");
-            }
+            StartBehaviours();
             if (Time.timeScale > 0)
                 foreach (var behaviour in Behaviours(true))
                     Send(behaviour, "FixedUpdate");
@@ -66,6 +62,18 @@ namespace UnityEngine
             routines.Clear();
             scene = sceneName;
             scenes[sceneName]();
+            StartBehaviours();
+        }
+
+        // Start runs once for each behaviour of an active object before its first update: for a new
+        // scene's as soon as it is built, so that no button is pressed before it.
+        static void StartBehaviours()
+        {
+            foreach (var behaviour in Behaviours(false))
+            {
+                behaviour.started = true;
+                Send(behaviour, "Start");
+            }
         }
 
         static IEnumerable<MonoBehaviour> Behaviours(bool started) =>
