@@ -6,7 +6,7 @@ public class changesound : MonoBehaviour
     Sprite SoundOn;
     public Sprite SoundOff;
     public Button button;
-    public static bool on;
+    public static bool on = true;
     public AudioSource gameover;
     public AudioSource coin;
     public AudioSource obstacle;
@@ -31,8 +31,8 @@ public class changesound : MonoBehaviour
     }
 
     /// <summary>
-    /// Toggles global audio between 0 and 1; the static flag starts false, so the first press sets
-    /// the volume to 1.
+    /// Toggles global audio between 0 and 1; the static flag starts true, as the sound does, so the
+    /// first press mutes.
     /// </summary>
     public void buttonactivate(){
         if(on){

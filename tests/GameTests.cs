@@ -37,4 +37,17 @@ public class GameTests
         Assert.DoesNotContain("starttext", Play("KeypadEnter", "wait 10"));
         Assert.True(Player.position.z > 1);
     }
+
+    [Fact]
+    public void SoundButtonFirstPressMutesAndSecondUnmutes()
+    {
+        Open("MainMenu");
+        string muted = Play("click changesound.buttonactivate", "click Main.Play");
+        Assert.Contains("sound button SoundOff", muted);
+        Assert.DoesNotContain("sound:", muted);
+        Open("MainMenu");
+        string unmuted = Play("click changesound.buttonactivate", "click Main.Play");
+        Assert.Contains("sound button SoundOn", unmuted);
+        Assert.Contains("sound: BackGround", unmuted);
+    }
 }
