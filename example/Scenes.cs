@@ -77,7 +77,6 @@ public static class Scenes
         coins.coinPrefabs = new[] { Prefab("RedCoin", "Red"), Prefab("GreenCoin", "Green"), Prefab("BlueCoin", "Blue") };
         foreach (var coin in coins.coinPrefabs)
             coin.AddComponent<Collider>().isTrigger = true;
-        coins.PausePanel = manager.PausePanel;
 
         var obstacles = new GameObject("Obstacle").AddComponent<Obstacle>();
         obstacles.obstaclePrefabs = new[] { Prefab("Obstacle", "obstacle") };
