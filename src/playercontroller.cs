@@ -61,8 +61,10 @@ public class playercontroller : MonoBehaviour
 
         if (controller.isGrounded)
         {
-            // Small downward push while grounded keeps isGrounded true on the next Move.
-            direction.y = -1;
+            // Small downward push while grounded keeps isGrounded true on the next Move; a jump
+            // that no Move has taken yet is kept.
+            if (direction.y <= 0)
+                direction.y = -1;
             if (Input.GetKeyDown(KeyCode.UpArrow))
             {
                 Jump();
@@ -149,7 +151,7 @@ public class playercontroller : MonoBehaviour
             {
                 // Green and blue charge only when not already armed, so repeated presses do not
                 // spend extra energy.
-                if (!greenFormActivated)
+                if (!greenFormActivated && PlayerManager.GreenEnergy > 0)
                 {
                     powerused.Play();
                    
@@ -159,7 +161,7 @@ public class playercontroller : MonoBehaviour
             }
             else if (currentPlayerMaterial == maxBlueEnergyMaterial)
             {
-                if (!blueFormActivated)
+                if (!blueFormActivated && PlayerManager.BlueEnergy > 0)
                 {
                    
                     powerused.Play();
@@ -173,7 +175,8 @@ public class playercontroller : MonoBehaviour
             }
         }
 
-        // Each form ends when its energy reaches exactly zero, returning to the default material.
+        // Each form ends when its energy reaches exactly zero, returning to the default material;
+        // green and blue only once the bonus or shield armed with the last point is used.
         if (currentPlayerMaterial == maxRedEnergyMaterial && PlayerManager.RedEnergy == 0)
         {
              formchanged.Play();
@@ -182,7 +185,7 @@ public class playercontroller : MonoBehaviour
             SwitchMaterial(playerRenderer.material);
         }
 
-        if (currentPlayerMaterial == maxGreenEnergyMaterial && PlayerManager.GreenEnergy == 0)
+        if (currentPlayerMaterial == maxGreenEnergyMaterial && PlayerManager.GreenEnergy == 0 && !greenFormActivated)
         {
              powerused.Stop();
              formchanged.Play();
@@ -191,7 +194,7 @@ public class playercontroller : MonoBehaviour
             SwitchMaterial(playerRenderer.material);
         }
 
-        if (currentPlayerMaterial == maxBlueEnergyMaterial && PlayerManager.BlueEnergy == 0)
+        if (currentPlayerMaterial == maxBlueEnergyMaterial && PlayerManager.BlueEnergy == 0 && !blueFormActivated)
         {
              powerused.Stop();
              formchanged.Play();

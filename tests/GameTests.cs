@@ -284,6 +284,16 @@ public class GameTests
         Assert.False(hit);
         Assert.EndsWith("BlueEnergy: 3 | player", shielded.Split(" (")[0]);
         Assert.EndsWith(") Blue\n", shielded);
+        // A shield armed with the last point holds the form until it takes an obstacle.
+        for (int shield = 0; shield < 3; shield++)
+        {
+            Play("Space");
+            hit = Place(obstacle, 2);
+            shielded = Play("wait 10");
+        }
+        Assert.False(hit);
+        Assert.EndsWith("BlueEnergy: 0 | player", shielded.Split(" (")[0]);
+        Assert.EndsWith(") Default\n", shielded);
     }
 
     [Fact]
