@@ -30,13 +30,12 @@ public class Obstacle : MonoBehaviour
     {
         for (int i = spawnedObstacles.Count - 1; i >= 0; i--)
         {
-            GameObject coin = spawnedObstacles[i];
-            // Named coin but holds an obstacle; entries destroyed by the player stay as null and
-            // are never removed here.
-            if (coin != null && Vector3.Distance(coin.transform.position, playerTransform.position) > destroyDistance)
+            GameObject obstacle = spawnedObstacles[i];
+            // Entries destroyed by the player stay as null and are never removed here.
+            if (obstacle != null && Vector3.Distance(obstacle.transform.position, playerTransform.position) > destroyDistance)
             {
                 spawnedObstacles.RemoveAt(i);
-                Destroy(coin);
+                Destroy(obstacle);
             }
         }
     }
