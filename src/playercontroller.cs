@@ -271,7 +271,6 @@ public class playercontroller : MonoBehaviour
         // Factor 80 times fixedDeltaTime is about 1.6 at the default 0.02 step, so the target is
         // reached or overshot in one frame.
         transform.position = Vector3.Lerp(transform.position, targetPosition, 80 * Time.fixedDeltaTime);
-        controller.center = controller.center;
     }
 
     private void FixedUpdate()
@@ -295,7 +294,7 @@ public class playercontroller : MonoBehaviour
     /// Hitting an obstacle in any form drops the form; an armed blue shield instead destroys the
     /// obstacle and stays blue.
     /// </summary>
-    async void OnControllerColliderHit(ControllerColliderHit hit)
+    void OnControllerColliderHit(ControllerColliderHit hit)
     {
         if (hit.transform.tag == "obstacle")
         {
